@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class AutoTextureApplier : MonoBehaviour {
+
+    public string propertyName;
+
+    void Awake () {
+        GetComponent<Renderer>().material.SetTexture(propertyName, (Texture)GetComponent<SpriteRenderer>().sprite.texture);
+	}
+}

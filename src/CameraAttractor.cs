@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CameraAttractor : MonoBehaviour
+{
+    private void Awake()
+    {
+        FindObjectOfType<CameraFollow>().SetTarget(transform);
+    }
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class ChangeMusicOnEnter : MonoBehaviour
+{
+    [SerializeField] private AudioClip newMusic;
+    [SerializeField] private bool muteNextRoom;
+
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+        MusicPlayer musicPlayer = GameObject.FindGameObjectWithTag("MusicPlayer").GetComponent<MusicPlayer>();
+
+        if (muteNextRoom)
+        {
+            musicPlayer.MuteMusic();
+        }
+
+        if (collision.CompareTag("Player"))
+        {
+            musicPlayer.ChangeMusic(newMusic);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+/*
+ * Rotates the object every frame, with the applied step scaled by Time.deltaTime.
+ */
+using UnityEngine;
+
+public class RotateAxis : MonoBehaviour
+{
+    public Vector3 speed;
+
+    private void Update()
+    {
+        transform.Rotate((transform.rotation.eulerAngles + speed) * Time.deltaTime);
+    }
+}
