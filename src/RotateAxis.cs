@@ -9,6 +9,6 @@ public class RotateAxis : MonoBehaviour
 
     private void Update()
     {
-        transform.Rotate((transform.rotation.eulerAngles + speed) * Time.deltaTime);
+        transform.Rotate(speed * Time.deltaTime);
     }
 }

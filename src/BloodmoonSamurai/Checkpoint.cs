@@ -24,8 +24,8 @@ namespace BloodmoonSamurai
 
         private void OnTriggerStay2D(Collider2D p_Collider)
         {
-            // Set on every physics step from whichever collider is staying, not only on enter.
-            playerInRange = p_Collider.CompareTag("Player");
+            if (p_Collider.CompareTag("Player"))
+                playerInRange = true;
         }
 
         private void OnTriggerEnter2D(Collider2D p_Collider)
@@ -40,6 +40,7 @@ namespace BloodmoonSamurai
         {
             if (p_Collider.CompareTag("Player"))
             {
+                playerInRange = false;
                 DisplayHUD(false);
             }
         }

@@ -58,7 +58,7 @@ namespace BloodmoonSamurai {
         }
 
         public override void Die(bool useHitlag = true) {
-            base.Die();
+            base.Die(useHitlag);
 
             SaveRespawnAttribute(canRespawn);
 

@@ -57,7 +57,7 @@ namespace BloodmoonSamurai {
         public void DisableMenu() {
             bool activeDropdown = false;
             foreach (var dropdownGO in ingameMenu.GetComponentsInChildren<Dropdown>()) {
-                activeDropdown = dropdownGO.transform.GetChild(dropdownGO.transform.childCount - 1).name == "Dropdown List";
+                activeDropdown |= dropdownGO.transform.GetChild(dropdownGO.transform.childCount - 1).name == "Dropdown List";
                 dropdownGO.Hide();
             }
 

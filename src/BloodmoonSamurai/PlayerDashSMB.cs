@@ -1,0 +1,41 @@
+using System.Collections;
+using UnityEngine;
+
+namespace BloodmoonSamurai
+{
+    public class PlayerDashSMB : SceneLinkedSMB<Player>
+    {
+        private float dashTime;
+
+        public override void OnSLStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+        {
+            dashTime = 0.0f;
+            monoBehaviour.PlaySound(Player.SoundFile.dashSound);
+        }
+
+        public override void OnSLStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+        {
+            dashTime += Time.deltaTime;
+
+            monoBehaviour.SetHorizontalMovement(monoBehaviour.GetFacing() * monoBehaviour.dash.dashSpeed);
+            monoBehaviour.SetVerticalMovement(0.0f);
+
+            if (dashTime >= monoBehaviour.dash.dashDuration)
+            {
+                monoBehaviour.dash.Stop();
+            }
+        }
+
+        public override void OnSLStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+        {
+            monoBehaviour.SetHorizontalMovement(0.0f);
+            monoBehaviour.StartCoroutine(ResetAfterCooldown());
+        }
+
+        private IEnumerator ResetAfterCooldown()
+        {
+            yield return new WaitForSeconds(monoBehaviour.dash.dashCooldown);
+            monoBehaviour.dash.Reset();
+        }
+    }
+}
