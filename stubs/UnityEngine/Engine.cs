@@ -279,14 +279,21 @@ namespace UnityEngine
                 Awaken(p_GameObject);
                 return;
             }
-            foreach (GameObject go in Hierarchy(p_GameObject).Where(g => g.activeSelf))
+            Deactivated(p_GameObject);
+        }
+
+        private static void Deactivated(GameObject p_GameObject)
+        {
+            foreach (MonoBehaviour behaviour in p_GameObject.components.OfType<MonoBehaviour>().ToList())
             {
-                foreach (MonoBehaviour behaviour in go.components.OfType<MonoBehaviour>().ToList())
-                {
-                    if (behaviour.enabled && behaviour.awoken)
-                        Send(behaviour, "OnDisable");
-                    StopCoroutines(behaviour);
-                }
+                if (behaviour.enabled && behaviour.awoken)
+                    Send(behaviour, "OnDisable");
+                StopCoroutines(behaviour);
+            }
+            foreach (Transform child in p_GameObject.transform.children.ToList())
+            {
+                if (child.gameObject.activeSelf)
+                    Deactivated(child.gameObject);
             }
         }
 
