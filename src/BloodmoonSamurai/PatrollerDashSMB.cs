@@ -29,6 +29,7 @@ namespace BloodmoonSamurai
 
         public override void OnSLStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
         {
+            monoBehaviour.dash.Stop();
             monoBehaviour.SetHorizontalMovement(0.0f);
             monoBehaviour.StartCoroutine(ResetAfterCooldown());
         }
