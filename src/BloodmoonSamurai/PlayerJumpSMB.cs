@@ -15,5 +15,10 @@ namespace BloodmoonSamurai
             monoBehaviour.GroundedHorizontalMovement(true);
             monoBehaviour.jump.UpdateJump();
         }
+
+        public override void OnSLStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+        {
+            monoBehaviour.jump.Stop();
+        }
     }
 }
