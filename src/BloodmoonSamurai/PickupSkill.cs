@@ -12,6 +12,7 @@ namespace BloodmoonSamurai {
         public bool canUse = true;
 
         protected override void PickUp() {
+            base.PickUp();
             switch (mySkill) {
                 case Skill.Dash:
                     FindObjectOfType<Player>().dash.CanUse = canUse;

@@ -16,5 +16,10 @@ namespace BloodmoonSamurai
             monoBehaviour.GroundedHorizontalMovement(true);
             monoBehaviour.airjump.UpdateAirjump();
         }
+
+        public override void OnSLStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+        {
+            monoBehaviour.airjump.Stop();
+        }
     }
 }
