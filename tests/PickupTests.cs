@@ -17,7 +17,7 @@ namespace Tests
 
             Hold("Horizontal", 1f, 2f);
 
-            Assert.Equal((true, false), (Player.dash.CanUse, pickup.gameObject.activeSelf));
+            Assert.Equal((true, false, true), (Player.dash.CanUse, pickup.gameObject.activeSelf, pickup.particleEffect.GetComponent<ParticleSystem>().isPlaying));
             Assert.Equal((pickup.collectSound, true), (audio.lastOneShot, audio.isPlaying));
         }
 
