@@ -11,9 +11,8 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         public int fullPathHash { get; internal set; }
-        public int shortNameHash { get; internal set; }
+        internal int shortNameHash { get; set; }
         public float normalizedTime { get; internal set; }
-        public float length { get; internal set; }
 
         public bool IsName(string p_Name) { return Animator.StringToHash(p_Name) == shortNameHash || Animator.StringToHash(p_Name) == fullPathHash; }
     }
@@ -35,7 +34,7 @@ namespace UnityEngine
         public float length = 1f;
         internal StateMachineBehaviour[] behaviours;
         public int fullPathHash { get { return Animator.StringToHash("Base Layer." + name); } }
-        public int shortNameHash { get { return Animator.StringToHash(name); } }
+        internal int shortNameHash { get { return Animator.StringToHash(name); } }
     }
 
     /// <summary>A transition, taken when all its conditions hold (and its exit time, if it has one, has passed).</summary>
@@ -60,20 +59,6 @@ namespace UnityEngine
         {
             int hash = Animator.StringToHash(p_Parameter);
             conditions.Add(a => !a.GetBool(hash));
-            return this;
-        }
-
-        public AnimatorTransition Greater(string p_Parameter, float p_Value)
-        {
-            int hash = Animator.StringToHash(p_Parameter);
-            conditions.Add(a => a.GetFloat(hash) > p_Value);
-            return this;
-        }
-
-        public AnimatorTransition Less(string p_Parameter, float p_Value)
-        {
-            int hash = Animator.StringToHash(p_Parameter);
-            conditions.Add(a => a.GetFloat(hash) < p_Value);
             return this;
         }
 
@@ -139,12 +124,8 @@ namespace UnityEngine
         public void SetFloat(int p_Id, float p_Value) { floats[p_Id] = p_Value; }
         public float GetFloat(string p_Name) { return GetFloat(StringToHash(p_Name)); }
         public float GetFloat(int p_Id) { return floats.TryGetValue(p_Id, out float value) ? value : 0f; }
-        public void SetInteger(string p_Name, int p_Value) { SetFloat(p_Name, p_Value); }
-        public int GetInteger(string p_Name) { return (int)GetFloat(p_Name); }
         public void SetTrigger(string p_Name) { SetTrigger(StringToHash(p_Name)); }
         public void SetTrigger(int p_Id) { triggers.Add(p_Id); }
-        public void ResetTrigger(string p_Name) { ResetTrigger(StringToHash(p_Name)); }
-        public void ResetTrigger(int p_Id) { triggers.Remove(p_Id); }
 
         /// <summary>True while the trigger is set and no transition has taken it.</summary>
         public bool IsTriggerSet(string p_Name) { return triggers.Contains(StringToHash(p_Name)); }
@@ -164,7 +145,6 @@ namespace UnityEngine
             {
                 fullPathHash = current.fullPathHash,
                 shortNameHash = current.shortNameHash,
-                length = current.length,
                 normalizedTime = current.length > 0f ? timeInState / current.length : 0f,
             };
         }

@@ -597,9 +597,9 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         public static float time { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
-        public static float realtimeSinceStartup { get; internal set; }
-        public static int frameCount { get; internal set; }
+        internal static float unscaledDeltaTime { get; set; }
+        internal static float realtimeSinceStartup { get; set; }
+        internal static int frameCount { get; set; }
 
         internal static void Reset()
         {

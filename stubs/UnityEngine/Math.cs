@@ -18,14 +18,14 @@ namespace UnityEngine
         public static Vector2 right { get { return new Vector2(1f, 0f); } }
 
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
-        public float sqrMagnitude { get { return x * x + y * y; } }
+        internal float sqrMagnitude { get { return x * x + y * y; } }
 
         public Vector2 normalized
         {
             get { float m = magnitude; return m > 1e-5f ? this / m : zero; }
         }
 
-        public static float Dot(Vector2 p_A, Vector2 p_B) { return p_A.x * p_B.x + p_A.y * p_B.y; }
+        internal static float Dot(Vector2 p_A, Vector2 p_B) { return p_A.x * p_B.x + p_A.y * p_B.y; }
 
         public static float Angle(Vector2 p_From, Vector2 p_To)
         {
@@ -76,10 +76,10 @@ namespace UnityEngine
         public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
         public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
         public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
-        public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
+        internal static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
 
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
-        public float sqrMagnitude { get { return x * x + y * y + z * z; } }
+        internal float sqrMagnitude { get { return x * x + y * y + z * z; } }
 
         public Vector3 normalized
         {
@@ -87,14 +87,14 @@ namespace UnityEngine
         }
 
         public static float Distance(Vector3 p_A, Vector3 p_B) { return (p_A - p_B).magnitude; }
-        public static float Dot(Vector3 p_A, Vector3 p_B) { return p_A.x * p_B.x + p_A.y * p_B.y + p_A.z * p_B.z; }
+        internal static float Dot(Vector3 p_A, Vector3 p_B) { return p_A.x * p_B.x + p_A.y * p_B.y + p_A.z * p_B.z; }
 
-        public static Vector3 Cross(Vector3 p_A, Vector3 p_B)
+        internal static Vector3 Cross(Vector3 p_A, Vector3 p_B)
         {
             return new Vector3(p_A.y * p_B.z - p_A.z * p_B.y, p_A.z * p_B.x - p_A.x * p_B.z, p_A.x * p_B.y - p_A.y * p_B.x);
         }
 
-        public static Vector3 Scale(Vector3 p_A, Vector3 p_B) { return new Vector3(p_A.x * p_B.x, p_A.y * p_B.y, p_A.z * p_B.z); }
+        internal static Vector3 Scale(Vector3 p_A, Vector3 p_B) { return new Vector3(p_A.x * p_B.x, p_A.y * p_B.y, p_A.z * p_B.z); }
 
         public static Vector3 Lerp(Vector3 p_A, Vector3 p_B, float p_T)
         {
@@ -186,13 +186,13 @@ namespace UnityEngine
             return p_Degrees < 0f ? p_Degrees + 360f : p_Degrees;
         }
 
-        public static Quaternion Inverse(Quaternion p_Q)
+        internal static Quaternion Inverse(Quaternion p_Q)
         {
             float n = p_Q.x * p_Q.x + p_Q.y * p_Q.y + p_Q.z * p_Q.z + p_Q.w * p_Q.w;
             return new Quaternion(-p_Q.x / n, -p_Q.y / n, -p_Q.z / n, p_Q.w / n);
         }
 
-        public static Quaternion LookRotation(Vector3 p_Forward, Vector3 p_Up)
+        internal static Quaternion LookRotation(Vector3 p_Forward, Vector3 p_Up)
         {
             Vector3 f = p_Forward.normalized;
             Vector3 r = Vector3.Cross(p_Up, f).normalized;
@@ -240,9 +240,9 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public const float Deg2Rad = (float)(Math.PI / 180.0);
-        public const float Rad2Deg = (float)(180.0 / Math.PI);
-        public const float Epsilon = 1.401298E-45f;
+        internal const float Deg2Rad = (float)(Math.PI / 180.0);
+        internal const float Rad2Deg = (float)(180.0 / Math.PI);
+        internal const float Epsilon = 1.401298E-45f;
 
         public static float Abs(float p_F) { return Math.Abs(p_F); }
         public static float Max(float p_A, float p_B) { return p_A > p_B ? p_A : p_B; }
@@ -250,7 +250,7 @@ namespace UnityEngine
         public static int Max(int p_A, int p_B) { return p_A > p_B ? p_A : p_B; }
         public static int Min(int p_A, int p_B) { return p_A < p_B ? p_A : p_B; }
         public static float Sign(float p_F) { return p_F >= 0f ? 1f : -1f; }
-        public static float Clamp01(float p_Value) { return Clamp(p_Value, 0f, 1f); }
+        internal static float Clamp01(float p_Value) { return Clamp(p_Value, 0f, 1f); }
 
         public static float Clamp(float p_Value, float p_Min, float p_Max)
         {
@@ -305,7 +305,7 @@ namespace UnityEngine
 
         public static Color red { get { return new Color(1f, 0f, 0f); } }
         public static Color blue { get { return new Color(0f, 0f, 1f); } }
-        public static Color white { get { return new Color(1f, 1f, 1f); } }
+        internal static Color white { get { return new Color(1f, 1f, 1f); } }
 
         public override string ToString() { return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")"; }
     }

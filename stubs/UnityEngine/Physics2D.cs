@@ -14,9 +14,8 @@ namespace UnityEngine
 
         public Bounds(Vector3 p_Center, Vector3 p_Size) { center = p_Center; size = p_Size; }
 
-        public Vector3 extents { get { return size * 0.5f; } }
-        public Vector3 min { get { return center - extents; } }
-        public Vector3 max { get { return center + extents; } }
+        public Vector3 min { get { return center - size * 0.5f; } }
+        public Vector3 max { get { return center + size * 0.5f; } }
     }
 
     public class Collider2D : Behaviour
@@ -29,7 +28,7 @@ namespace UnityEngine
 
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
-        public Rigidbody2D attachedRigidbody
+        internal Rigidbody2D attachedRigidbody
         {
             get
             {
@@ -83,10 +82,7 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
-        public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public struct RaycastHit2D
@@ -94,7 +90,6 @@ namespace UnityEngine
         public Collider2D collider { get; internal set; }
         public Vector2 point { get; internal set; }
         public float distance { get; internal set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
 
         public static implicit operator bool(RaycastHit2D p_Hit) { return p_Hit.collider != null; }
     }
@@ -138,7 +133,7 @@ namespace UnityEngine
     {
         /// <summary>The distance bodies keep from what stops them, as Unity's default contact offset.</summary>
         internal const float ContactOffset = 0.01f;
-        public const int DefaultRaycastLayers = ~(1 << 2);
+        internal const int DefaultRaycastLayers = ~(1 << 2);
 
         private static HashSet<Tuple<Collider2D, Collider2D>> triggers = new HashSet<Tuple<Collider2D, Collider2D>>();
         private static HashSet<Tuple<Collider2D, Collider2D>> collisions = new HashSet<Tuple<Collider2D, Collider2D>>();
@@ -241,7 +236,7 @@ namespace UnityEngine
         {
             if (p_Self.destroyed || !p_Self.gameObject.InWorld)
                 return;
-            object argument = p_Collision ? new Collision2D { collider = p_Other, otherCollider = p_Self } : (object)p_Other;
+            object argument = p_Collision ? new Collision2D { collider = p_Other } : (object)p_Other;
             Engine.SendToObject(p_Self.gameObject, p_Message, argument);
         }
 

@@ -12,10 +12,10 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
 
         public Vector3 localPosition { get { return localPositionField; } set { localPositionField = value; } }
-        public Quaternion localRotation { get { return localRotationField; } set { localRotationField = value; } }
+        internal Quaternion localRotation { get { return localRotationField; } set { localRotationField = value; } }
         public Vector3 localScale { get { return localScaleField; } set { localScaleField = value; } }
 
-        public Vector3 lossyScale
+        internal Vector3 lossyScale
         {
             get { return parentField == null ? localScaleField : Vector3.Scale(parentField.lossyScale, localScaleField); }
         }
@@ -35,7 +35,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 right { get { return rotation * Vector3.right; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Transform parent { get { return parentField; } set { SetParent(value); } }
         public Transform root { get { return parentField == null ? this : parentField.root; } }
@@ -43,12 +42,12 @@ namespace UnityEngine
 
         public Transform GetChild(int p_Index) { return children[p_Index]; }
 
-        public Vector3 TransformPoint(Vector3 p_Local)
+        internal Vector3 TransformPoint(Vector3 p_Local)
         {
             return position + rotation * Vector3.Scale(lossyScale, p_Local);
         }
 
-        public Vector3 InverseTransformPoint(Vector3 p_World)
+        internal Vector3 InverseTransformPoint(Vector3 p_World)
         {
             Vector3 scale = lossyScale;
             Vector3 local = Quaternion.Inverse(rotation) * (p_World - position);
