@@ -142,12 +142,19 @@ namespace Tests
                 crawler = Scenes.Crawler("Crawler", new Vector3(-4f, 0.51f, 0f));
                 crawler.spriteRenderer.flipX = true;
             });
-            Hold("Horizontal", 1f, 1.2f);
+            float slowest = 1f;
+            Engine.SetAxis("Horizontal", 1f);
+            for (int i = 0; i < 72; i++)
+            {
+                Engine.RunFrame();
+                slowest = Mathf.Min(slowest, Time.timeScale);
+            }
+            Engine.SetAxis("Horizontal", 0f);
             Assert.Equal(4, Player.GetComponent<PlayerHealth>().Health);
             Assert.InRange(Player.GetComponent<PlayerSpawner>().Spawnpoint.x, 2.1f, 3.9f);
             Assert.InRange(Player.transform.position.x, 2.1f, 5f);
             Assert.False(crawler.gameObject.activeSelf);
-            Assert.Equal(1f, Time.timeScale);
+            Assert.Equal(1f, slowest);
         }
 
         private static bool[] Healthy()
