@@ -50,7 +50,6 @@ namespace UnityEngine
         public static void RunFrame(float p_DeltaTime = 1f / 60f)
         {
             Time.frameCount++;
-            Time.unscaledDeltaTime = p_DeltaTime;
             Time.realtimeSinceStartup += p_DeltaTime;
             Time.time += p_DeltaTime * Time.timeScale;
             Input.BeginFrame();
@@ -338,17 +337,12 @@ namespace UnityEngine
                 return;
             if (p_Object is GameObject go)
             {
-                bool active = go.activeInHierarchy;
+                if (go.activeInHierarchy)
+                    Deactivated(go);
                 foreach (GameObject member in Hierarchy(go).ToList())
                 {
-                    foreach (MonoBehaviour behaviour in member.components.OfType<MonoBehaviour>().ToList())
-                    {
-                        if (active && member.activeInHierarchy && behaviour.enabled && behaviour.awoken)
-                            Send(behaviour, "OnDisable");
-                        if (behaviour.awoken)
-                            Send(behaviour, "OnDestroy");
-                        StopCoroutines(behaviour);
-                    }
+                    foreach (MonoBehaviour behaviour in member.components.OfType<MonoBehaviour>().Where(b => b.awoken).ToList())
+                        Send(behaviour, "OnDestroy");
                 }
                 go.transform.parent?.children.Remove(go.transform);
                 foreach (GameObject member in Hierarchy(go).ToList())
@@ -539,17 +533,18 @@ namespace UnityEngine
         /// <summary>Copies what Unity serializes: public or [SerializeField] fields of the game's types, every field of the engine's own types but [NonSerialized] ones.</summary>
         private static void CopyFields(object p_Source, object p_Target, Dictionary<object, object> p_Map)
         {
-            bool engineType = p_Source.GetType().Assembly == typeof(Engine).Assembly;
             for (Type type = p_Source.GetType(); type != null && type != typeof(Component) && type != typeof(Object); type = type.BaseType)
             {
+                if (type == typeof(Behaviour) || type == typeof(MonoBehaviour))
+                    continue;
                 bool engineLevel = type.Assembly == typeof(Engine).Assembly;
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (field.IsNotSerialized || field.IsInitOnly || type == typeof(Behaviour) || type == typeof(MonoBehaviour))
+                    if (field.IsNotSerialized || field.IsInitOnly)
                         continue;
                     if (!engineLevel && !field.IsPublic && field.GetCustomAttribute<SerializeField>() == null)
                         continue;
-                    object value = CopyValue(field.GetValue(p_Source), p_Map, engineType && engineLevel);
+                    object value = CopyValue(field.GetValue(p_Source), p_Map, engineLevel);
                     if (value != NotCopied)
                         field.SetValue(p_Target, value);
                 }
@@ -597,7 +592,6 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         public static float time { get; internal set; }
-        internal static float unscaledDeltaTime { get; set; }
         internal static float realtimeSinceStartup { get; set; }
         internal static int frameCount { get; set; }
 
@@ -607,7 +601,6 @@ namespace UnityEngine
             fixedDeltaTime = 0.02f;
             timeScale = 1f;
             time = 0f;
-            unscaledDeltaTime = 0f;
             realtimeSinceStartup = 0f;
             frameCount = 0;
         }

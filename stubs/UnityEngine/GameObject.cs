@@ -65,11 +65,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type p_Type)
-        {
-            return components.FirstOrDefault(c => p_Type.IsInstanceOfType(c) && !c.destroyed);
-        }
-
         public T[] GetComponentsInChildren<T>(bool p_IncludeInactive = false)
         {
             List<T> found = new List<T>();
@@ -88,12 +83,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component
         {
-            return (T)AddComponent(typeof(T));
-        }
-
-        public Component AddComponent(Type p_Type)
-        {
-            Component component = (Component)Activator.CreateInstance(p_Type, true);
+            T component = (T)Activator.CreateInstance(typeof(T), true);
             Attach(component);
             Engine.ComponentAdded(component);
             return component;

@@ -94,7 +94,6 @@ namespace UnityEngine
 
         public bool CompareTag(string p_Tag) { return owner.CompareTag(p_Tag); }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type p_Type) { return owner.GetComponent(p_Type); }
         public T[] GetComponentsInChildren<T>(bool p_IncludeInactive = false) { return owner.GetComponentsInChildren<T>(p_IncludeInactive); }
     }
 

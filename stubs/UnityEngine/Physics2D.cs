@@ -190,17 +190,16 @@ namespace UnityEngine
         {
             foreach (Rigidbody2D body in Engine.FindAll<Rigidbody2D>().Where(b => b.moving).ToList())
                 MoveBody(body);
-            List<Collider2D> colliders = Colliders();
+            List<Collider2D> colliders = Colliders().OrderBy(c => c.id).ToList();
+            Dictionary<Collider2D, Rigidbody2D> bodies = colliders.ToDictionary(c => c, c => c.attachedRigidbody);
             HashSet<Tuple<Collider2D, Collider2D>> nowTriggers = new HashSet<Tuple<Collider2D, Collider2D>>();
             HashSet<Tuple<Collider2D, Collider2D>> nowCollisions = new HashSet<Tuple<Collider2D, Collider2D>>();
             for (int i = 0; i < colliders.Count; i++)
             {
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
-                    Collider2D a = colliders[i].id < colliders[j].id ? colliders[i] : colliders[j];
-                    Collider2D b = a == colliders[i] ? colliders[j] : colliders[i];
-                    Rigidbody2D bodyA = a.attachedRigidbody, bodyB = b.attachedRigidbody;
-                    if ((bodyA == null && bodyB == null) || bodyA == bodyB)
+                    Collider2D a = colliders[i], b = colliders[j];
+                    if (bodies[a] == bodies[b])
                         continue;
                     if (a.isTrigger || b.isTrigger)
                     {
