@@ -14,7 +14,7 @@ namespace Tests
         {
             Load(() =>
             {
-                Room();
+                Floor();
                 GameObject go = Scenes.New("Puddle");
                 go.transform.position = new Vector3(3f, 1f, 0f);
                 go.AddComponent<BoxCollider2D>().isTrigger = true;
@@ -35,7 +35,7 @@ namespace Tests
         {
             Load(() =>
             {
-                Room();
+                Floor();
                 Scenes.Crawler("Crawler", new Vector3(2.5f, 0.51f, 0f));
                 Object.Instantiate(Scenes.Healpack(), new Vector3(-3f, 0.81f, 0f), Quaternion.identity);
             });
@@ -96,12 +96,6 @@ namespace Tests
                 Engine.ReleaseKey(KeyCode.T);
                 Assert.Equal((editor, !editor), (Player.transform.position.x == 5f, File.Exists(Path.Combine(saveFolder, "playerStats.dat"))));
             }
-        }
-
-        private static void Room()
-        {
-            Scenes.Essentials(new Vector3(0f, 0.81f, 0f));
-            Scenes.Solid("Ground", 0f, -0.5f, 30f, 1f);
         }
     }
 }

@@ -169,14 +169,6 @@ namespace Tests
             Assert.True(Player.transform.position.x > -1f);
         }
 
-        private static GameObject Trigger(string p_Name, float p_X, float p_Y = 1f)
-        {
-            GameObject go = Scenes.New(p_Name);
-            go.transform.position = new Vector3(p_X, p_Y);
-            go.AddComponent<BoxCollider2D>().isTrigger = true;
-            return go;
-        }
-
         private static T Enemy<T>(float p_X, float p_Y, RuntimeAnimatorController p_Controller) where T : Enemy
         {
             GameObject go = Scenes.Enemy(typeof(T).Name, new Vector3(p_X, p_Y), Vector2.one);
@@ -244,8 +236,7 @@ namespace Tests
     {
         protected static void Arena(params float[] p_Walls)
         {
-            Scenes.Essentials(new Vector3(0f, 0.81f));
-            Scenes.Solid("Ground", 0f, -0.5f, 40f, 1f);
+            Floor();
             foreach (float wall in p_Walls)
                 Scenes.Solid("Wall", wall, 1f, 0.4f, 2f);
         }

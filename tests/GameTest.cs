@@ -62,6 +62,30 @@ namespace Tests
             Load("Test");
         }
 
+        /// <summary>The level's essentials, built the example's way, with the player at p_PlayerY on a flat floor.</summary>
+        protected static void Floor(float p_PlayerY = 0.81f)
+        {
+            Scenes.Essentials(new Vector3(0f, p_PlayerY, 0f));
+            Scenes.Solid("Ground", 0f, -0.5f, 40f, 1f);
+        }
+
+        protected static void LoadFlat(Action p_More = null)
+        {
+            Load(() =>
+            {
+                Floor();
+                p_More?.Invoke();
+            });
+        }
+
+        protected static GameObject Trigger(string p_Name, float p_X, float p_Y = 1f)
+        {
+            GameObject go = Scenes.New(p_Name);
+            go.transform.position = new Vector3(p_X, p_Y);
+            go.AddComponent<BoxCollider2D>().isTrigger = true;
+            return go;
+        }
+
         protected static void Tap(string p_Button)
         {
             Engine.PressButton(p_Button);

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using System.Threading;
 using BloodmoonSamurai;
@@ -136,9 +135,9 @@ namespace Tests
             Crawler crawler = null;
             LoadFlat(() =>
             {
-                Trigger("SpawnpointSetter", 3f).AddComponent<SpawnpointSetter>();
-                Trigger("Pit", 6f).AddComponent<DeathArea>();
-                Trigger("OtherPit", -6f).AddComponent<DeathArea>();
+                Trigger("SpawnpointSetter", 3f, 0.5f).AddComponent<SpawnpointSetter>();
+                Trigger("Pit", 6f, 0.5f).AddComponent<DeathArea>();
+                Trigger("OtherPit", -6f, 0.5f).AddComponent<DeathArea>();
                 crawler = Scenes.Crawler("Crawler", new Vector3(-4f, 0.51f, 0f));
                 crawler.spriteRenderer.flipX = true;
             });
@@ -162,22 +161,5 @@ namespace Tests
             return Find<Healthbar>().GetComponentsInChildren<Healthpoint>().Select(point => point.Healthy).ToArray();
         }
 
-        private static GameObject Trigger(string p_Name, float p_X)
-        {
-            GameObject go = Scenes.New(p_Name);
-            go.transform.position = new Vector3(p_X, 0.5f, 0f);
-            go.AddComponent<BoxCollider2D>().isTrigger = true;
-            return go;
-        }
-
-        private static void LoadFlat(Action p_More = null)
-        {
-            Load(() =>
-            {
-                Scenes.Essentials(new Vector3(0f, 0.81f, 0f));
-                Scenes.Solid("Ground", 0f, -0.5f, 40f, 1f);
-                p_More?.Invoke();
-            });
-        }
     }
 }

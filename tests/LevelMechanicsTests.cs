@@ -46,7 +46,7 @@ namespace Tests
         {
             Load(() =>
             {
-                Room(1.31f);
+                Floor(1.31f);
                 MovingPlatform platform = Piece<MovingPlatform>(Scenes.Solid("Platform", 0f, 0.25f, 2f, 0.5f), "audioSource");
                 platform.target = Scenes.New("Target").transform;
                 platform.target.position = new Vector3(0f, 3.25f, 0f);
@@ -68,7 +68,7 @@ namespace Tests
         {
             Load(() =>
             {
-                Room();
+                Floor();
                 DestructableWall wall = Scenes.Solid("Wall", 1.6f, 1f, 1f, 2f).AddComponent<DestructableWall>();
                 wall.health = 2;
                 wall.wallAC = wall.gameObject.AddComponent<Animator>();
@@ -97,7 +97,7 @@ namespace Tests
         {
             Load(() =>
             {
-                Room();
+                Floor();
                 Scenes.Solid("Ceiling", 3f, 5.5f, 4f, 1f);
                 FallingStone stone = Piece<FallingStone>(Zone("Stone", 3f, 5.2f, 0.4f), "audioSource");
                 stone.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
@@ -120,7 +120,7 @@ namespace Tests
         {
             Load(() =>
             {
-                Room();
+                Floor();
                 GameObject cave = Zone("Cave", 3f, 0.81f, 2f);
                 cave.AddComponent<InteractOnPlayerEnter>().interactables = new Interactable[] { Secret() };
                 cave.AddComponent<InteractOnPlayerExit>().interactables = cave.GetComponent<InteractOnPlayerEnter>().interactables;
@@ -144,7 +144,7 @@ namespace Tests
             GameSaver.saveData["Player_Stomp"] = "True";
             Load(() =>
             {
-                Room();
+                Floor();
                 Platypus platypus = Piece<Platypus>(Scenes.New("Platypus"));
                 Zone("Ledge", 0f, 2.8f, 1f).AddComponent<InteractOnPlayerEnter>().interactables = new Interactable[] { platypus, platypus.gameObject.AddComponent<ActivateStompInteractable>() };
             });
@@ -153,12 +153,6 @@ namespace Tests
             Engine.RunSeconds(0.5f);
             Assert.True(Set<Platypus>("Hide"));
             Assert.Equal(Player.stompSound, Player.playerAudioSource.lastOneShot);
-        }
-
-        private static void Room(float p_Y = 0.81f)
-        {
-            Scenes.Essentials(new Vector3(0f, p_Y, 0f));
-            Scenes.Solid("Ground", 0f, -0.5f, 40f, 1f);
         }
 
         private static T Piece<T>(GameObject p_Object, params string[] p_AudioFields) where T : MonoBehaviour
@@ -174,7 +168,7 @@ namespace Tests
 
         private static T Lever<T>() where T : Lever
         {
-            Room();
+            Floor();
             return Piece<T>(Zone("Lever", 1.2f, 0.81f, 0.5f), "audioSource", "switchSound");
         }
 

@@ -197,16 +197,6 @@ namespace Tests
             Assert.True(Player.char2D.IsGrounded);
         }
 
-        private static void LoadFlat(Action p_More = null)
-        {
-            Load(() =>
-            {
-                Scenes.Essentials(new Vector3(0f, 0.81f, 0f));
-                Scenes.Solid("Ground", 0f, -0.5f, 40f, 1f);
-                p_More?.Invoke();
-            });
-        }
-
         private static float JumpHeight(float p_HoldSeconds)
         {
             float start = Player.transform.position.y, top = start;

@@ -11,7 +11,7 @@ namespace Tests
         [Fact]
         public void CheckpointWritesCheckpointAndStatsToTheSaveFile()
         {
-            Level(() => Scenes.Checkpoint("Checkpoint", new Vector3(4f, 1.5f, 0f)));
+            LoadFlat(() => Scenes.Checkpoint("Checkpoint", new Vector3(4f, 1.5f, 0f)));
             Hold("Horizontal", 1f, 0.7f);
             Engine.RunSeconds(0.2f);
             Assert.True(Find<Checkpoint>().askForInputText.activeSelf);
@@ -28,7 +28,7 @@ namespace Tests
         [Fact]
         public void CheckpointIgnoresInteractOutsideAndHidesPromptOnExit()
         {
-            Level(() => Scenes.Checkpoint("Checkpoint", new Vector3(4f, 1.5f, 0f)));
+            LoadFlat(() => Scenes.Checkpoint("Checkpoint", new Vector3(4f, 1.5f, 0f)));
             Tap("Interact");
             Hold("Horizontal", 1f, 0.7f);
             Hold("Horizontal", -1f, 1f);
@@ -41,7 +41,7 @@ namespace Tests
         [Fact]
         public void KilledEnemyStaysDeadOnReloadOfItsOwnSceneOnly()
         {
-            Level(() => Scenes.Crawler("Crawler", new Vector3(1.4f, 0.51f, 0f)).GetComponent<CharacterHealth>().maxHealth = 1);
+            LoadFlat(() => Scenes.Crawler("Crawler", new Vector3(1.4f, 0.51f, 0f)).GetComponent<CharacterHealth>().maxHealth = 1);
             Tap("Attack");
             Engine.RunSeconds(1f);
 
@@ -49,16 +49,6 @@ namespace Tests
             Assert.Null(Find<Crawler>());
             Load("Tutorial");
             Assert.NotNull(Find<Crawler>());
-        }
-
-        private static void Level(System.Action p_Add)
-        {
-            Load(() =>
-            {
-                Scenes.Essentials(new Vector3(0f, 0.81f, 0f));
-                Scenes.Solid("Ground", 0f, -0.5f, 40f, 1f);
-                p_Add();
-            });
         }
     }
 }
