@@ -29,7 +29,7 @@ public class CameraFollow : MonoBehaviour
 			outOfRangeFollowSpeed = followSpeed;
 		}
 
-		if (Vector3.Distance(transform.position, target.position) > maxTargetDistance)
+		if (Vector2.Distance(transform.position, target.position) > maxTargetDistance)
 		{
 			GetComponent<Rigidbody2D>().MovePosition(Vector3.Lerp(transform.position, target.position, outOfRangeFollowSpeed * Time.fixedDeltaTime));
 

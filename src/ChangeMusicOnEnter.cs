@@ -9,7 +9,7 @@ public class ChangeMusicOnEnter : MonoBehaviour
     {
         MusicPlayer musicPlayer = GameObject.FindGameObjectWithTag("MusicPlayer").GetComponent<MusicPlayer>();
 
-        if (muteNextRoom)
+        if (muteNextRoom && collision.CompareTag("Player"))
         {
             musicPlayer.MuteMusic();
         }

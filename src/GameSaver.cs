@@ -47,8 +47,8 @@ public static class GameSaver{
     }
 
     public static void DeleteSavegame() {
+        saveData = new Dictionary<string, string>();
         if (File.Exists(playerSavePath)) {
-            saveData = new Dictionary<string, string>();
             File.Delete(playerSavePath);
         }
     }

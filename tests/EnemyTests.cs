@@ -41,10 +41,12 @@ namespace Tests
                 Scenes.Solid("Ledge", 5f, 0.1f, 6f, 1f);
                 Scenes.Solid("Ground", -2f, -0.5f, 8f, 1f);
                 Scenes.Crawler("Crawler", new Vector3(5f, 1.11f)).spriteRenderer.flipX = true;
+                Trigger("Mute", 0f).AddComponent<ChangeMusicOnEnter>().Set("muteNextRoom", true);
             });
             Crawler crawler = Find<Crawler>();
 
             float[] track = Track(crawler, 9f);
+            Assert.NotNull(Find<MusicPlayer>().GetComponent<AudioSource>().clip);
 
             Assert.Equal(0.51f, crawler.transform.position.y, 0.01f);
             Assert.InRange(track.Min(), -5.4f, -5.2f);
@@ -119,6 +121,22 @@ namespace Tests
             Assert.Equal(0, Health());
             Assert.True(In(air, "Patrolling"));
             Assert.True(particle.isPlaying);
+        }
+
+        [Fact]
+        public void AirPatrolBlockedByAWallWaitsMaxIdleTimeBeforeTurning()
+        {
+            Load(() =>
+            {
+                Arena();
+                Scenes.Solid("Wall", 11f, 4f, 0.4f, 2f);
+                AirPatrol(8f, 8f, 14f).maxIdleTime = 3f;
+            });
+
+            float[] track = Track(Find<AirPatrol>(), 5f);
+
+            Assert.Equal(track.Max(), track[150]);
+            Assert.True(track[240] < track.Max());
         }
 
         [Fact]

@@ -110,8 +110,14 @@ namespace Tests
             Assert.Equal(5.2f, Find<FallingStone>().transform.position.y);
 
             Hold("Horizontal", 1f, 0.45f);
-            Engine.RunSeconds(0.5f);
+            float knockback = 0f;
+            for (int i = 0; i < 30; i++)
+            {
+                Engine.RunFrame();
+                knockback = Mathf.Max(knockback, Player.knockback.magnitude);
+            }
             Assert.Null(Find<FallingStone>());
+            Assert.True(knockback > 1f);
             Assert.Equal(3, Player.GetComponent<PlayerHealth>().Health);
         }
 

@@ -69,6 +69,10 @@ namespace Tests
 
             Assert.False(File.Exists(Path.Combine(saveFolder, "playerStats.dat")));
             Assert.Empty(GameSaver.saveData);
+
+            GameSaver.saveData["Tutorial_Pickup_DashPickup"] = "True";
+            Find<ButtonLogic>().DeleteSaveFiles();
+            Assert.Empty(GameSaver.saveData);
         }
 
         private static GameObject Child(Transform p_Parent, string p_Name)

@@ -125,13 +125,13 @@ namespace Tests
         {
             LoadFlat();
             List<float> combo = new List<float>();
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < 5; i++)
             {
                 Tap("Attack");
                 combo.Add(Player.entityAC.GetFloat("currAttackAnim"));
-                Engine.RunSeconds(i < 2 ? 0.7f : 1.1f);
+                Engine.RunSeconds(i < 3 ? 0.7f : 1.5f);
             }
-            Assert.Equal(new[] { 1f, 2f, 0f, 1f }, combo);
+            Assert.Equal(new[] { 0f, 1f, 2f, 0f, 0f }, combo);
             Assert.Equal(Player.AttackAnim.One, Player.currAnim);
             Assert.Equal(0f, Player.entityAC.GetFloat("currAttackAnim"));
         }
@@ -175,12 +175,14 @@ namespace Tests
             MainCamera camera = Find<MainCamera>();
             Hold("Horizontal", 1f, 1f);
             Engine.RunSeconds(1f);
-            Assert.Equal(Player.transform.position.x, camera.transform.position.x, 1);
+            float gap = Player.transform.position.x - camera.transform.position.x;
+            Engine.RunSeconds(0.2f);
+            Assert.Equal(0.82f, (Player.transform.position.x - camera.transform.position.x) / gap, 2);
 
             GameObject attractor = Scenes.New("Attractor");
             attractor.transform.position = new Vector3(-5f, 3f, 0f);
             attractor.AddComponent<CameraAttractor>();
-            Engine.RunSeconds(1f);
+            Engine.RunSeconds(4f);
             Assert.Equal(-5f, camera.transform.position.x, 1);
             Assert.Equal(3f, camera.transform.position.y, 1);
 

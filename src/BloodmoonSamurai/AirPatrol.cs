@@ -91,7 +91,7 @@ namespace BloodmoonSamurai
                 standingStillTime += Time.deltaTime;
             }
 
-            if (standingStillTime > 1.0f)
+            if (standingStillTime > maxIdleTime)
             {
                 standingStillTime = 0f;
                 return true;

@@ -46,8 +46,8 @@ namespace BloodmoonSamurai
 
             if (p_Collider.CompareTag("Player"))
             {
-                p_Collider.GetComponent<CharacterHealth>().DoDamage(damage);
                 p_Collider.GetComponent<Player>().ApplyKnockback(transform);
+                p_Collider.GetComponent<CharacterHealth>().DoDamage(damage);
                 InstantiateObject(hitParticle);
                 Break();
             }

@@ -7,7 +7,6 @@ namespace BloodmoonSamurai
         public override void OnSLStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
         {
             monoBehaviour.GetCurrentAttackAnim();
-            monoBehaviour.NextAttackAnim();
             monoBehaviour.PlaySound(Player.SoundFile.attackSound);
             monoBehaviour.attack.Perform();
         }
@@ -30,6 +29,7 @@ namespace BloodmoonSamurai
         {
             monoBehaviour.attack.Stop();
             monoBehaviour.attack.Reset();
+            monoBehaviour.NextAttackAnim();
         }
     }
 }

@@ -26,6 +26,7 @@ namespace UnityEngine
         }
 
         internal static float Dot(Vector2 p_A, Vector2 p_B) { return p_A.x * p_B.x + p_A.y * p_B.y; }
+        public static float Distance(Vector2 p_A, Vector2 p_B) { return (p_A - p_B).magnitude; }
 
         public static float Angle(Vector2 p_From, Vector2 p_To)
         {
