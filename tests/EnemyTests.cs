@@ -246,7 +246,7 @@ namespace Tests
 
         private static float[] Track(Component p_Body, float p_Seconds)
         {
-            return Enumerable.Range(0, (int)(p_Seconds * 60f)).Select(_ => { Engine.RunFrame(); return p_Body.transform.position.x; }).ToArray();
+            return Track(() => p_Body.transform.position.x, p_Seconds);
         }
     }
 

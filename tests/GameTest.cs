@@ -94,6 +94,12 @@ namespace Tests
             Engine.RunFrame();
         }
 
+        /// <summary>Runs p_Seconds frame by frame and returns what p_Read gives after each frame.</summary>
+        protected static float[] Track(Func<float> p_Read, float p_Seconds)
+        {
+            return Enumerable.Range(0, (int)(p_Seconds * 60f)).Select(_ => { Engine.RunFrame(); return p_Read(); }).ToArray();
+        }
+
         protected static void Hold(string p_Axis, float p_Value, float p_Seconds)
         {
             Engine.SetAxis(p_Axis, p_Value);

@@ -1,3 +1,4 @@
+using System.Linq;
 using BloodmoonSamurai;
 using Example;
 using UnityEngine;
@@ -110,14 +111,9 @@ namespace Tests
             Assert.Equal(5.2f, Find<FallingStone>().transform.position.y);
 
             Hold("Horizontal", 1f, 0.45f);
-            float knockback = 0f;
-            for (int i = 0; i < 30; i++)
-            {
-                Engine.RunFrame();
-                knockback = Mathf.Max(knockback, Player.knockback.magnitude);
-            }
+            float[] knockback = Track(() => Player.knockback.magnitude, 0.5f);
             Assert.Null(Find<FallingStone>());
-            Assert.True(knockback > 1f);
+            Assert.True(knockback.Max() > 1f);
             Assert.Equal(3, Player.GetComponent<PlayerHealth>().Health);
         }
 
