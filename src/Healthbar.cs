@@ -15,6 +15,8 @@ public class Healthbar : MonoBehaviour {
                 temp.transform.position = new Vector3(temp.transform.position.x, temp.transform.position.y, healthpoints[0].transform.position.z);
             }
         } else {
+            for (int i = p_Amount; i < healthpoints.Count; i++)
+                Destroy(healthpoints[i]);
             healthpoints.RemoveRange(p_Amount, healthpoints.Count - p_Amount);
         }
     }

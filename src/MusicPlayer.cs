@@ -15,7 +15,7 @@ public class MusicPlayer : MonoBehaviour
         }
         else
         {
-            Destroy(this);
+            Destroy(gameObject);
         }
     }
 

@@ -53,6 +53,13 @@ namespace Tests
             Engine.RunSeconds(2.5f);
             Assert.Equal(2, Object.FindObjectsOfType<Projectile>().Length);
             Assert.Null(Find<BossOrb>());
+            britney.NextPhase();
+            britney.NextPhase();
+            britney.StopAllPhases();
+            Assert.False(britney.entityAC.GetBool("Phase2_3"));
+            britney.GetComponent<CharacterHealth>().DoDamage(20);
+            Engine.RunFrame();
+            Assert.Null(Find<Projectile>());
         }
 
         [Fact]
@@ -69,6 +76,9 @@ namespace Tests
 
             Assert.Null(Find<BossElement>());
             Assert.InRange(Assert.Single(Object.FindObjectsOfType<BossElementXY>()).transform.position.x, -1f, 1f);
+            Load("Test");
+            Engine.RunSeconds(2f);
+            Assert.Single(Object.FindObjectsOfType<BossElementXY>());
         }
 
         [Fact]

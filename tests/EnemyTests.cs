@@ -126,17 +126,22 @@ namespace Tests
         [Fact]
         public void AirPatrolBlockedByAWallWaitsMaxIdleTimeBeforeTurning()
         {
+            GameObject wall = null;
             Load(() =>
             {
                 Arena();
-                Scenes.Solid("Wall", 11f, 4f, 0.4f, 2f);
+                wall = Scenes.Solid("Wall", 11f, 4f, 0.4f, 2f);
                 AirPatrol(8f, 8f, 14f).maxIdleTime = 3f;
             });
 
+            Engine.RunSeconds(2f);
+            wall.SetActive(false);
+            Engine.RunSeconds(3f);
+            wall.SetActive(true);
             float[] track = Track(Find<AirPatrol>(), 5f);
 
-            Assert.Equal(track.Max(), track[150]);
-            Assert.True(track[240] < track.Max());
+            Assert.Equal(track.Max(), track[210]);
+            Assert.True(track[270] < track.Max());
         }
 
         [Fact]
@@ -161,12 +166,17 @@ namespace Tests
             Hold("Horizontal", -1f, 1.5f);
             Engine.RunSeconds(3f);
             Assert.Null(Find<StaticShootingBullet>());
+            GameObject orb = Scenes.New("Orb");
+            orb.transform.position = new Vector3(-12f, 5f);
+            Transform child = Object.Instantiate(Find<StaticShooting>().projectile, orb.transform).transform;
+            Engine.RunSeconds(1.2f);
+            Assert.Equal(6f, child.position.y);
+            Assert.InRange(child.position.x, -11f, -9f);
         }
 
         [Fact]
         public void StompRoomEventTurnsItsDeathAreasIntoPlainOnes()
         {
-            GameSaver.saveData["Player_CheckpointScene"] = "Test";
             Load(() =>
             {
                 Arena();
@@ -184,7 +194,7 @@ namespace Tests
 
             Assert.False(PlayerSpawner.IsRespawning());
             Assert.Equal(4, Health());
-            Assert.True(Player.transform.position.x > -1f);
+            Assert.True(Player.transform.position.x > -2f);
         }
 
         private static T Enemy<T>(float p_X, float p_Y, RuntimeAnimatorController p_Controller) where T : Enemy

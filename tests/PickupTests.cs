@@ -30,6 +30,7 @@ namespace Tests
                 Scenes.Solid("Ground", 0f, -0.5f, 30f, 1f);
                 Scenes.Pickup<PickupHealth>("Heart", new Vector3(2f, 0.75f, 0f));
                 Scenes.Pickup<PickupDamage>("Whetstone", new Vector3(3f, 0.75f, 0f));
+                Scenes.Pickup<PickupHealth>("BareHeart", new Vector3(2.5f, 0.75f, 0f)).particleEffect = null;
             };
             Load(build);
             PickupHealth heart = Find<PickupHealth>();
@@ -40,7 +41,7 @@ namespace Tests
             Hold("Horizontal", -1f, 1f);
             Hold("Horizontal", 1f, 1f);
 
-            Assert.Equal((6, 6), (Player.GetComponent<PlayerHealth>().maxHealth, Player.GetComponent<PlayerHealth>().Health));
+            Assert.Equal((7, 7), (Player.GetComponent<PlayerHealth>().maxHealth, Player.GetComponent<PlayerHealth>().Health));
             Assert.Equal(2, Player.attack.Damage);
             Load("Test");
             Assert.Null(Find<PickupHealth>());

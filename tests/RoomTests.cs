@@ -32,6 +32,7 @@ namespace Tests
             Assert.Equal(7f, Player.transform.position.x, 2);
             Assert.Equal("5", GameSaver.saveData["Player_CurrentHealth"]);
             Assert.Same(music, Assert.Single(Object.FindObjectsOfType<MusicPlayer>()));
+            Assert.Single(GameObject.FindGameObjectsWithTag("MusicPlayer"));
             Assert.Same(caveMusic, music.GetComponent<AudioSource>().clip);
         }
 

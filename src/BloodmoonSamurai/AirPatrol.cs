@@ -90,6 +90,10 @@ namespace BloodmoonSamurai
             {
                 standingStillTime += Time.deltaTime;
             }
+            else
+            {
+                standingStillTime = 0f;
+            }
 
             if (standingStillTime > maxIdleTime)
             {

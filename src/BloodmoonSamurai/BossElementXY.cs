@@ -5,7 +5,7 @@ namespace BloodmoonSamurai
 	[RequireComponent(typeof(Character2D))]
 	public class BossElementXY : Entity
 	{
-		private static bool instanced = false;
+		private static BossElementXY instanced;
 		protected readonly int hashMoveToTargetPara = Animator.StringToHash("MoveToTarget");
 
 		private void Awake()
@@ -17,12 +17,14 @@ namespace BloodmoonSamurai
 
 		private void DeleteIfInstanced()
 		{ 
-			if (instanced)
+			if (instanced != null)
 			{
 				 Destroy(gameObject);
 			}
-
-			instanced = true;
+			else
+			{
+				instanced = this;
+			}
 		}
 
 		private void Start()

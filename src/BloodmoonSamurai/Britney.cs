@@ -80,6 +80,8 @@ namespace BloodmoonSamurai
             SwitchPhase(BossPhase.second, false);
             SwitchPhase(BossPhase.secondOne, false);
             SwitchPhase(BossPhase.secondTwo, false);
+            SwitchPhase(BossPhase.secondThree, false);
+            SwitchPhase(BossPhase.secondFour, false);
         }
 
         public bool CheckForHealthDiff(int p_StartingHealth)
@@ -145,7 +147,9 @@ namespace BloodmoonSamurai
 
             StartCoroutine(LoadLevel());
 
-            FindObjectOfType<BossElementXY>().Die();
+            BossElementXY elementXY = FindObjectOfType<BossElementXY>();
+            if (elementXY != null)
+                elementXY.Die();
 
             foreach (Projectile proj in FindObjectsOfType<Projectile>())
             {

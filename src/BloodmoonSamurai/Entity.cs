@@ -197,7 +197,7 @@ namespace BloodmoonSamurai {
                 baseAudioSource.pitch = 1;
 
                 switch (sound) {
-                    case BaseSound.walkSound: baseAudioSource.loop = true; baseAudioSource.PlayOneShot(walkSound); break;
+                    case BaseSound.walkSound: baseAudioSource.loop = true; baseAudioSource.clip = walkSound; baseAudioSource.Play(); break;
                     case BaseSound.deathSound: baseAudioSource.PlayOneShot(deathSound); break;
                     case BaseSound.damageSound: baseAudioSource.pitch = Random.Range(1 - hitSfx_PitchVariance, 1 + hitSfx_PitchVariance); baseAudioSource.PlayOneShot(damageSound); break;
                     case BaseSound.hitSound: baseAudioSource.PlayOneShot(hitSound); break;

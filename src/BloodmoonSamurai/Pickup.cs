@@ -47,8 +47,6 @@ namespace BloodmoonSamurai {
         }
 
         protected virtual void PickUp() {
-            PlaySound(Sound.collectSound);
-            ReparentAudioSource(transform.parent);
             ReparentParticleEffect();
             PlayParticleEffect();
         }
@@ -62,7 +60,8 @@ namespace BloodmoonSamurai {
         }
 
         private void PlayParticleEffect() {
-            particleEffect.GetComponent<ParticleSystem>().Play();
+            if (particleEffect != null)
+                particleEffect.GetComponent<ParticleSystem>().Play();
         }
 
         private void ReparentAudioSource(Transform parent) {

@@ -27,6 +27,8 @@ namespace BloodmoonSamurai
             else
             {
                 SetNewSpawnpoint();   // If no checkpoint was reached it is set to the players initial position
+                if (checkpointScene == null)
+                    SetCheckpoint();
             }
         }
 

@@ -39,7 +39,7 @@ namespace BloodmoonSamurai {
         }
 
         private void Move() {
-            Vector3 newPos = transform.localPosition + transform.right * speed * Time.deltaTime;
+            Vector3 newPos = transform.position + transform.right * speed * Time.deltaTime;
             GetComponent<Rigidbody2D>().MovePosition(newPos);
         }
 
