@@ -141,19 +141,14 @@ namespace Tests
                 crawler = Scenes.Crawler("Crawler", new Vector3(-4f, 0.51f, 0f));
                 crawler.spriteRenderer.flipX = true;
             });
-            float slowest = 1f;
             Engine.SetAxis("Horizontal", 1f);
-            for (int i = 0; i < 72; i++)
-            {
-                Engine.RunFrame();
-                slowest = Mathf.Min(slowest, Time.timeScale);
-            }
+            float[] timeScales = Track(() => Time.timeScale, 1.2f);
             Engine.SetAxis("Horizontal", 0f);
             Assert.Equal(4, Player.GetComponent<PlayerHealth>().Health);
             Assert.InRange(Player.GetComponent<PlayerSpawner>().Spawnpoint.x, 2.1f, 3.9f);
             Assert.InRange(Player.transform.position.x, 2.1f, 5f);
             Assert.False(crawler.gameObject.activeSelf);
-            Assert.Equal(1f, slowest);
+            Assert.Equal(1f, timeScales.Min());
         }
 
         private static bool[] Healthy()
