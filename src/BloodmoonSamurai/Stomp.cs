@@ -13,7 +13,7 @@ namespace BloodmoonSamurai
         [SerializeField]
         [Range(0.0f, 100.0f)]
         public float marksHumor = 10.0f;
-        protected readonly int hashIsDashingPara = Animator.StringToHash("isStomping");
+        protected readonly int hashIsStompingPara = Animator.StringToHash("isStomping");
 
         public bool CanUse { get => canStomp; set => canStomp = value; }
         public bool Used { get => used; private set => used = value; }
@@ -39,12 +39,12 @@ namespace BloodmoonSamurai
             if (!canStomp || Used) return;
 
             Used = true;
-            monoBehaviour.entityAC.SetBool(hashIsDashingPara, true);
+            monoBehaviour.entityAC.SetBool(hashIsStompingPara, true);
         }
 
         public void Stop()
         {
-            monoBehaviour.entityAC.SetBool(hashIsDashingPara, false);
+            monoBehaviour.entityAC.SetBool(hashIsStompingPara, false);
         }
 
         public void Reset()
