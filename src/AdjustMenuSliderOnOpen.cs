@@ -17,13 +17,13 @@ public class AdjustMenuSliderOnOpen : MonoBehaviour {
     private AudioMixer audioMixer;
 
     private void OnEnable() {
-        float val;
-        audioMixer.GetFloat("sfxVolume", out val);
-        sfxSlider.value = val;
+        float sfxVolume;
+        audioMixer.GetFloat("sfxVolume", out sfxVolume);
+        sfxSlider.value = sfxVolume;
 
-        float val2;
-        audioMixer.GetFloat("musicVolume", out val2);
-        musicSlider.value = val2;
+        float musicVolume;
+        audioMixer.GetFloat("musicVolume", out musicVolume);
+        musicSlider.value = musicVolume;
 
         fullScreenToggle.isOn = Screen.fullScreen;
 

@@ -5,6 +5,6 @@ public class AutoTextureApplier : MonoBehaviour {
     public string propertyName;
 
     void Awake () {
-        GetComponent<Renderer>().material.SetTexture(propertyName, (Texture)GetComponent<SpriteRenderer>().sprite.texture);
+        GetComponent<Renderer>().material.SetTexture(propertyName, GetComponent<SpriteRenderer>().sprite.texture);
 	}
 }

@@ -9,10 +9,10 @@ public class Healthbar : MonoBehaviour {
     public void SetMaxHealthpoints(int p_Amount) {
         if (p_Amount > healthpoints.Count) {
             for (int i = healthpoints.Count; i < p_Amount; i++) {
-                GameObject temp = (GameObject)Instantiate(healthpoint);
-                healthpoints.Add(temp);
-                temp.gameObject.transform.SetParent(transform);
-                temp.transform.position = new Vector3(temp.transform.position.x, temp.transform.position.y, healthpoints[0].transform.position.z);
+                GameObject newHealthpoint = Instantiate(healthpoint);
+                healthpoints.Add(newHealthpoint);
+                newHealthpoint.transform.SetParent(transform);
+                newHealthpoint.transform.position = new Vector3(newHealthpoint.transform.position.x, newHealthpoint.transform.position.y, healthpoints[0].transform.position.z);
             }
         } else {
             for (int i = p_Amount; i < healthpoints.Count; i++)

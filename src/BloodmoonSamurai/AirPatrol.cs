@@ -63,10 +63,10 @@ namespace BloodmoonSamurai
 
         public void Patrol()
         {
-            Vector3 playerDirection = (target.position - transform.position).normalized * maxSpeed;
+            Vector3 targetDirection = (target.position - transform.position).normalized * maxSpeed;
 
-            SetHorizontalMovement(playerDirection.x);
-            SetVerticalMovement(playerDirection.y);
+            SetHorizontalMovement(targetDirection.x);
+            SetVerticalMovement(targetDirection.y);
 
             if (IsNearWaypoint() || IsStandingStill())
             {
@@ -76,10 +76,10 @@ namespace BloodmoonSamurai
 
         public void Hunt()
         {
-            Vector3 playerDirection = (target.position - transform.position).normalized * maxSpeed;
+            Vector3 targetDirection = (target.position - transform.position).normalized * maxSpeed;
 
-            SetHorizontalMovement(playerDirection.x);
-            SetVerticalMovement(playerDirection.y);
+            SetHorizontalMovement(targetDirection.x);
+            SetVerticalMovement(targetDirection.y);
         }
 
         public bool IsStandingStill()
@@ -169,8 +169,7 @@ namespace BloodmoonSamurai
 
         private bool IsTargetInSearchRange(Transform p_Target)
         {
-            bool inRange = false;
-            inRange = Vector3.Distance(p_Target.position, transform.position) < aggroRange;
+            bool inRange = Vector3.Distance(p_Target.position, transform.position) < aggroRange;
 
             if (!canSeeTroughWalls)
             {

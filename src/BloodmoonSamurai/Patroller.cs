@@ -94,8 +94,7 @@ namespace BloodmoonSamurai
 
         public bool IsTargetInSearchRange(Transform p_Target)
         {
-            bool isTargetInSearchRange = false;
-            isTargetInSearchRange = Vector3.Distance(p_Target.position, transform.position) < searchRange;  // Checks if target is in a certain range
+            bool isTargetInSearchRange = Vector3.Distance(p_Target.position, transform.position) < searchRange;  // Checks if target is in a certain range
 
             if (!canSeeTroughWalls)
             {

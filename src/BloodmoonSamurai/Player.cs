@@ -106,12 +106,12 @@ namespace BloodmoonSamurai
                 p_UseInput = CustomInput.CanControl();
             }
 
-            float sign = Mathf.Abs(Input.GetAxisRaw("Horizontal")) > 0 ? Mathf.Sign(Input.GetAxisRaw("Horizontal")) * 1 : 0;
+            float sign = Mathf.Abs(Input.GetAxisRaw("Horizontal")) > 0 ? Mathf.Sign(Input.GetAxisRaw("Horizontal")) : 0;
             float desiredSpeed = p_UseInput ? sign * maxSpeed * p_SpeedScale : 0.0f;
 
-            float acceleration_ = Mathf.Approximately(Input.GetAxisRaw("Horizontal"), 0) ? deceleration : acceleration;
+            float appliedAcceleration = Mathf.Approximately(Input.GetAxisRaw("Horizontal"), 0) ? deceleration : acceleration;
 
-            SetHorizontalMovement(Mathf.MoveTowards(moveVector.x, desiredSpeed, acceleration_ * Time.deltaTime));
+            SetHorizontalMovement(Mathf.MoveTowards(moveVector.x, desiredSpeed, appliedAcceleration * Time.deltaTime));
         }
 
         public void StartFlashing()
@@ -225,7 +225,7 @@ namespace BloodmoonSamurai
             }
             else
             {
-                currAnim = (AttackAnim)currAnim + 1;
+                currAnim = currAnim + 1;
             }
 
             // After some time go back to first anim
